@@ -540,7 +540,7 @@ namespace SaveDataBackupA16 {
             // バックアップ元
             string sourceDir = SaveFolderTextBox.Text;
             // バックアップ先
-            string destDir = BackupFolderTextBox.Text + "\\" + newTime.ToString("yyyyMMddHHmmss");
+            string destDir = BackupFolderTextBox.Text + Path.DirectorySeparatorChar + newTime.ToString("yyyyMMddHHmmss");
 
             // バックアップ
             CopyDirectory(sourceDir, destDir);
@@ -625,7 +625,7 @@ namespace SaveDataBackupA16 {
                 // 復旧先
                 string sourceDir = SaveFolderTextBox.Text;
                 // 復旧元
-                string destDir = BackupFolderTextBox.Text + "\\" + _lastRestoreData;
+                string destDir = BackupFolderTextBox.Text + Path.DirectorySeparatorChar + _lastRestoreData;
 
                 // 復旧の仕方として一旦セーブデータのフォルダを削除してコピーする
                 Directory.Delete(sourceDir, true);
@@ -670,13 +670,13 @@ namespace SaveDataBackupA16 {
                 string targetDate = ((DataRowView)row.DataBoundItem).Row["DateData"].ToString();
                 // The folder is removed from disk before the row is removed from the grid, so a
                 // failed delete leaves the row shown.
-                string targetDirName = BackupFolderTextBox.Text + "\\" + targetDate;
+                string targetDirName = BackupFolderTextBox.Text + Path.DirectorySeparatorChar + targetDate;
 
                 // 削除
                 Directory.Delete(targetDirName, true);
 
                 // 画面
-                DeleteDataGridView.Rows.Remove(row);
+                ((DataRowView)row.DataBoundItem).Delete();
 
             }
         }
