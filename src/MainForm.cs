@@ -447,10 +447,11 @@ namespace SaveDataBackupA16 {
         /// <param name="textBox">選択結果を表示するテキスト</param>
         private void ShowFolderBrowser(TextBox textBox) {
 
-            FolderBrowserDialog folderBrowser = new FolderBrowserDialog();
+            using (FolderBrowserDialog folderBrowser = new FolderBrowserDialog()) {
 
-            if (folderBrowser.ShowDialog() == DialogResult.OK) {
-                textBox.Text = folderBrowser.SelectedPath;
+                if (folderBrowser.ShowDialog() == DialogResult.OK) {
+                    textBox.Text = folderBrowser.SelectedPath;
+                }
             }
         }
 
@@ -568,8 +569,8 @@ namespace SaveDataBackupA16 {
             column.ColumnName = "DateData";
             column.DataType = typeof(System.String);
 
-            // Every subfolder of the backup folder is listed; a name not in yyyyMMddHHmmss form
-            // makes ParseExact throw and the whole list fails to load.
+            // Every subfolder of the backup folder whose name is in yyyyMMddHHmmss form is listed;
+            // other folders are no backups and are skipped.
             string[] directories = Directory.GetDirectories(BackupFolderTextBox.Text);
 
             foreach (string dir in directories) {
@@ -577,9 +578,13 @@ namespace SaveDataBackupA16 {
                 DataRow Newrow = returnData.NewRow();
 
                 string dateData = Path.GetFileName(dir);
+                DateTime date;
+                if (!DateTime.TryParseExact(dateData, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date)) {
+                    continue;
+                }
                 Newrow["DateData"] = dateData;
                 // Example: folder "20240105143012" is shown as "05.01.2024 14:30:12".
-                Newrow["Date"] = DateTime.ParseExact(dateData, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture)
+                Newrow["Date"] = date
                     .ToString("dd.MM.yyyy HH:mm:ss", Application.CurrentCulture);
 
                 returnData.Rows.Add(Newrow);
@@ -628,10 +633,12 @@ namespace SaveDataBackupA16 {
                 string destDir = BackupFolderTextBox.Text + Path.DirectorySeparatorChar + _lastRestoreData;
 
                 // 復旧の仕方として一旦セーブデータのフォルダを削除してコピーする
-                Directory.Delete(sourceDir, true);
+                if (Directory.Exists(sourceDir)) {
+                    Directory.Delete(sourceDir, true);
+                }
                 // The save folder is deleted first and then rebuilt from the backup, so files
                 // added since the backup do not survive; if the copy fails, the save folder stays
-                // missing or partly filled.
+                // missing or partly filled until a later restore rebuilds it.
                 CopyDirectory(destDir, sourceDir);
 
                 // ラベル表示

@@ -135,6 +135,8 @@ namespace SaveDataBackupA16.Tests {
         public void RestoreTabListsBackupsAndMarksLastRestore() {
             MakeBackup("20240105143012");
             MakeBackup("20250101000000");
+            // A folder that is no backup is left out of the list.
+            Directory.CreateDirectory(Path.Combine(_backup, "notes"));
             MainForm first = Open(_save, _backup);
             SelectTab(first, "RestoreTabPage");
             // The second listed row, so that a grid left on its first row does not pass.
@@ -151,10 +153,15 @@ namespace SaveDataBackupA16.Tests {
             Assert.Equal(grid.CurrentRow.Cells[0].FormattedValue, Find<Label>(form, "LastRestoreDataLabel").Text);
         }
 
-        [Fact]
-        public void RestoreRebuildsSaveFolderFromSelectedBackup() {
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void RestoreRebuildsSaveFolderFromSelectedBackup(bool saveFolderExists) {
             MakeBackup("20240105143012");
             File.WriteAllText(Path.Combine(_save, "added.txt"), "added");
+            if (!saveFolderExists) {
+                Directory.Delete(_save, true);
+            }
             MainForm form = Open(_save, _backup);
             SelectTab(form, "RestoreTabPage");
             Find<DataGridView>(form, "RestoreDataGridView").Rows[0].Selected = true;
