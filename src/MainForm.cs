@@ -628,18 +628,18 @@ namespace SaveDataBackupA16 {
                 _lastRestoreData = ((DataRowView)row.DataBoundItem).Row["DateData"].ToString();
 
                 // 復旧先
-                string sourceDir = SaveFolderTextBox.Text;
+                string destDir = SaveFolderTextBox.Text;
                 // 復旧元
-                string destDir = BackupFolderTextBox.Text + Path.DirectorySeparatorChar + _lastRestoreData;
+                string sourceDir = BackupFolderTextBox.Text + Path.DirectorySeparatorChar + _lastRestoreData;
 
                 // 復旧の仕方として一旦セーブデータのフォルダを削除してコピーする
-                if (Directory.Exists(sourceDir)) {
-                    Directory.Delete(sourceDir, true);
+                if (Directory.Exists(destDir)) {
+                    Directory.Delete(destDir, true);
                 }
                 // The save folder is deleted first and then rebuilt from the backup, so files
                 // added since the backup do not survive; if the copy fails, the save folder stays
                 // missing or partly filled until a later restore rebuilds it.
-                CopyDirectory(destDir, sourceDir);
+                CopyDirectory(sourceDir, destDir);
 
                 // ラベル表示
                 if (_lastRestoreData != null &&
