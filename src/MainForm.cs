@@ -534,9 +534,7 @@ namespace SaveDataBackupA16 {
 
             // A second-resolution stamp; two backups in the same second share a folder, and the
             // second copy overwrites the first one's files.
-            long dateTimeNow = DateTime.Now.Ticks;
-
-            DateTime newTime = new DateTime(dateTimeNow);
+            DateTime newTime = DateTime.Now;
 
             // バックアップ元
             string sourceDir = SaveFolderTextBox.Text;
