@@ -573,19 +573,19 @@ namespace SaveDataBackupA16 {
 
             foreach (string dir in directories) {
 
-                DataRow Newrow = returnData.NewRow();
+                DataRow newRow = returnData.NewRow();
 
                 string dateData = Path.GetFileName(dir);
                 DateTime date;
                 if (!DateTime.TryParseExact(dateData, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date)) {
                     continue;
                 }
-                Newrow["DateData"] = dateData;
+                newRow["DateData"] = dateData;
                 // Example: folder "20240105143012" is shown as "05.01.2024 14:30:12".
-                Newrow["Date"] = date
+                newRow["Date"] = date
                     .ToString("dd.MM.yyyy HH:mm:ss", Application.CurrentCulture);
 
-                returnData.Rows.Add(Newrow);
+                returnData.Rows.Add(newRow);
 
             }
 
