@@ -478,12 +478,12 @@ namespace SaveDataBackupA16 {
         /// <summary>
         /// ディレクトリ作成
         /// </summary>
-        /// <param name="filePath">対象のディレクトリ</param>
-        public void CheckAndCreateDirectory(string filePath) {
+        /// <param name="dirPath">対象のディレクトリ</param>
+        public void CheckAndCreateDirectory(string dirPath) {
 
             //ディレクトリがなければ作成する
-            if (Directory.Exists(filePath) == false) {
-                Directory.CreateDirectory(filePath);
+            if (Directory.Exists(dirPath) == false) {
+                Directory.CreateDirectory(dirPath);
             }
         }
 
